@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+namespace AreaBook
+{
+    public static class CallingsBL
+    {
+        public static List<Calling> Bishopric()
+        {
+            // Each council method returns the callings whose position Id is in a fixed set of ids.
+            object[] ids = { 4, 54, 55, 56, 57 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> PEC()
+        {
+            object[] ids = { 133, 138, 158, 221 };
+            List<Calling> callings = CallingsDAL.Get(ids);
+            // PEC includes the Bishopric, Ward Council includes PEC, and the auxiliaries include
+            // Ward Council, so each larger group contains the smaller ones.
+            callings.AddRange(Bishopric());
+            return callings;
+        }
+
+        public static List<Calling> WardCouncil()
+        {
+            object[] ids = { 143, 210, 204, 183 };
+            List<Calling> callings = CallingsDAL.Get(ids);
+            callings.AddRange(PEC());
+            return callings;
+        }
+
+        public static List<Calling> AllAuxilliaries()
+        {
+            object[] ids = { 134, 135, 136, 139, 140, 141, 144, 145, 146, 211, 212, 213, 205, 206, 207, 159, 160, 161, 184, 185, 186, 787 };
+            List<Calling> callings = CallingsDAL.Get(ids);
+            callings.AddRange(WardCouncil());
+            return callings;
+        }
+
+        public static List<Calling> EldersQuorum()
+        {
+            object[] ids = { 138, 139, 140, 141 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> HighPriestsGroup()
+        {
+            object[] ids = { 133, 134, 135, 136 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> ReliefSociety()
+        {
+            object[] ids = { 143, 144, 145, 146 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> Primary()
+        {
+            object[] ids = { 210, 211, 212, 213 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> YoungMen()
+        {
+            object[] ids = { 158, 159, 160, 161 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> YoungWomen()
+        {
+            object[] ids = { 183, 184, 185, 186 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> SundaySchool()
+        {
+            object[] ids = { 204, 205, 206, 207 };
+            return CallingsDAL.Get(ids);
+        }
+
+        public static List<Calling> WardMissionary()
+        {
+            object[] ids = { 221 };
+            return CallingsDAL.Get(ids);
+        }
+
+        /// <summary>
+        /// Names a summary from the id count alone: 1 gives JustMe, more than 30 gives all
+        /// auxiliary presidencies, 11 to 30 gives Ward Council, and any other count gives
+        /// Bishopric.
+        /// </summary>
+        public static string IdsToSummaryString(List<string> ids)
+        {
+            var temp = Strings.Bishopric;
+            if (ids.Count == 1)
+            {
+                temp = Strings.JustMe;
+            }
+            else if (ids.Count > 30)
+            {
+                temp = Strings.AllAuxilliaryPresidencies;
+            }
+            else if (ids.Count > 10)
+            {
+                temp = Strings.WardCouncil;
+            }
+            return temp;
+        }
+
+        /// <summary>
+        /// Like households, positions are fetched and stored only when the local store is empty.
+        /// </summary>
+        public static async Task<List<Calling>> GetAll(string unitNumber)
+        {
+            List<Calling> temp = CallingsDAL.GetAll();
+            if (temp == null || temp.Count == 0)
+            {
+                try
+                {
+                    temp = await CallingsSAL.GetAll(unitNumber);
+                    temp = CallingsDAL.RefreshAll(temp);
+                }
+                catch (SALException ex)
+                {
+                    throw new BLException(AreaBook.Strings.InternetConnectionError, ex);
+                }
+            }
+            return temp;
+        }
+
+        public static Calling GetUserCalling(User user)
+        {
+            var calling = CallingsDAL.GetAll().Where(c => c.IndividualId == user.Id).FirstOrDefault();
+            return calling;
+        }
+
+        /// <summary>
+        /// Uses only the user's first stored calling, and compares by position Id with the
+        /// organization's callings.
+        /// </summary>
+        public static bool IsUserMemberOfOrganization(User user, List<Calling> organization)
+        {
+            var userCalling = CallingsDAL.GetAll().Where(c => c.IndividualId.Equals(user.Id)).FirstOrDefault();
+            Calling callingInOrganization = null;
+            if (userCalling != null)
+            {
+                callingInOrganization = organization.Where(c => c.Id.Equals(userCalling.Id)).FirstOrDefault();
+            }
+
+            return callingInOrganization != null;
+        }
+
+        /// <summary>
+        /// True only when the user's first calling has a position Id in the fixed auxIds set.
+        /// </summary>
+        public static bool IsUserFemale(User user)
+        {
+            object[] auxIds = { 143, 144, 145, 146, 183, 184, 185, 186, 210, 211, 212, 213 };
+            List<Calling> femaleCalling = CallingsDAL.Get(auxIds);
+
+            var userCalling = CallingsDAL.GetAll().Where(c => c.IndividualId.Equals(user.Id)).FirstOrDefault();
+            Calling organization = null;
+
+            if (userCalling != null)
+            {
+                organization = femaleCalling.Where(c => c.Id.Equals(userCalling.Id)).FirstOrDefault();
+            }
+
+            return organization != null;
+        }
+
+        public static List<Calling> GetAll(PermissionLevel level)
+        {
+            List<Calling> levelGroup = new List<Calling>();
+
+            switch (level)
+            {
+                case PermissionLevel.JustMe:
+                    // Blocks on the async user lookup; if no calling matches the user, the list
+                    // holds a single null.
+                    levelGroup = new List<Calling>{ GetUserCalling(UserBL.GetCurrentUser().Result) };                
+                    break;
+                case PermissionLevel.Bishopric:
+                    levelGroup = CallingsBL.Bishopric();                
+                    break;
+                case PermissionLevel.WardCouncil:
+                    levelGroup = CallingsBL.WardCouncil();
+                    break;
+                case PermissionLevel.AllWardCouncilPresidencies:
+                    levelGroup = CallingsBL.AllAuxilliaries();
+                    break;
+                // Any other level returns an empty list.
+                default:
+                    break;
+            }
+            return levelGroup;
+        }
+
+        /// <summary>
+        /// The first matching organization wins, so a user in both Bishopric and another group is
+        /// reported as Bishopric; the calling parameter is not read.
+        /// </summary>
+        public static string GetOrganization(User user, Calling calling)
+        {
+            string org = "Unknown";
+            if (IsUserMemberOfOrganization(user, Bishopric()))
+            {
+                org = "Bishopric";
+            }
+            else if (IsUserMemberOfOrganization(user, HighPriestsGroup()))
+            {
+                org = "High Priests";
+            }
+            else if (IsUserMemberOfOrganization(user, EldersQuorum()))
+            {
+                org = "Elders Quorum";
+            }
+            else if (IsUserMemberOfOrganization(user, ReliefSociety()))
+            {
+                org = "Relief Society";
+            }
+            else if (IsUserMemberOfOrganization(user, Primary()))
+            {
+                org = "Primary";
+            }
+            else if (IsUserMemberOfOrganization(user, YoungWomen()))
+            {
+                org = "Young Women";
+            }
+            else if (IsUserMemberOfOrganization(user, YoungMen()))
+            {
+                org = "Young Men";
+            }
+            else if (IsUserMemberOfOrganization(user, SundaySchool()))
+            {
+                org = "Sunday School";
+            }
+            else if (IsUserMemberOfOrganization(user, WardMissionary()))
+            {
+                org = "Ward Missionary";
+            }
+            return org;
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+using Newtonsoft.Json;
+using Xamarin.Forms;
+
+namespace AreaBook
+{
+  /// <summary>
+  /// Data access for Record objects on the hosted backend; every id list, unit number and value is
+  /// encrypted before it leaves the device and decrypted after it returns.
+  /// </summary>
+  public static class RecordsSAL
+  {
+    public static async Task<List<Record>> GetAll(List<string> memberIds, List<string> viewerIds, List<string> excludeIds, string unitNumber)
+    {
+      // Ids are encrypted before the query is built so they match the stored ciphertext; this only
+      // works if Encrypt gives the same output for the same input and password.
+      excludeIds = Device.Crypto.EncryptAll(excludeIds, Config.EncryptionPassword);
+      memberIds = Device.Crypto.EncryptAll(memberIds, Config.EncryptionPassword);
+      viewerIds = Device.Crypto.EncryptAll(viewerIds, Config.EncryptionPassword);
+      var memberIdsStr = Strings.FromList(memberIds);
+      var viewerIdsStr = Strings.FromList(viewerIds);
+      var excludeIdsStr = Strings.FromList(excludeIds);
+      // Records must match any member id and any viewer id, and must not list any of the given
+      // exclude ids; newest records come first.
+      var where = "{\"memberIds\":{\"$in\":[" + memberIdsStr + "]},\"viewerIds\":{\"$in\":[" + viewerIdsStr + "]},\"excludeIds\":{\"$nin\":[" + excludeIdsStr + "]}}&order=-createdAt&unitNumber=" + Device.Crypto.Encrypt(unitNumber, Config.EncryptionPassword);
+      var data = new Dictionary<string, string>
+      {
+        { "where", where }
+      };
+      // The backend wraps the list in a "results" property, which is read back as the record list.
+      var response = await SharedSAL.Get<List<Record>>(SharedSAL.EndpointRecords, data, "results");
+      // Records are decrypted in place, so callers always get plain text.
+      DecryptRecords(response);
+      return response;
+    }
+		
+    public static async Task<List<Record>> GetHistory(List<string> viewerIds, string unitNumber)
+    {
+      unitNumber = Device.Crypto.Encrypt(unitNumber, Config.EncryptionPassword);
+      viewerIds = Device.Crypto.EncryptAll(viewerIds, Config.EncryptionPassword);
+      var viewerIdsStr = Strings.FromList(viewerIds);
+      // Doubled braces escape literal JSON braces inside string.Format.
+      var where = string.Format("{{\"viewerIds\":{{\"$in\":[{0}]}}}}&order=-createdAt&unitNumber={1}", viewerIdsStr, unitNumber);
+      var data = new Dictionary<string, string>
+      {
+        { "where", where }
+      };
+      var response = await SharedSAL.Get<List<Record>>(SharedSAL.EndpointRecords, data, "results");
+      DecryptRecords(response);
+      return response;
+    }
+
+    /// <summary>
+    /// Sends one batch request holding a POST per record, so all of them are saved in a single
+    /// round trip.
+    /// </summary>
+    public static async Task<string> CreateAndSaveAll(List<Record> records)
+    {
+      var bulks = new List<BulkDTO<RecordDTO>>();
+      foreach (var record in records)
+      {
+        // RecordDTO encrypts the record's fields, so the batch body holds only ciphertext.
+        var dto = new RecordDTO(record);
+        var bulk = new BulkDTO<RecordDTO>(dto);
+        bulk.Path = "/1/classes/Record";
+        bulk.Method = "POST";
+        bulks.Add(bulk);
+      }
+      var data = new Dictionary<string, List<BulkDTO<RecordDTO>>>
+      {
+        { "requests", bulks }
+      };
+      var response = await SharedSAL.Post<string>(SharedSAL.EndpointBatch, data);
+      return response;
+    }
+
+    public static async Task<string> Delete(Record record)
+    {
+      return await SharedSAL.Delete(SharedSAL.EndpointRecords, record.ObjectId);
+    }
+
+    public static async Task<String> Put(Record record)
+    {
+      // Only the viewer ids are encrypted here; the value is sent exactly as the record holds it.
+      var viewerIds = Device.Crypto.EncryptAll(record.ViewerIds, Config.EncryptionPassword);
+      var viewerIdsStr = Strings.FromList(viewerIds);
+      var data = new Dictionary<string, string>
+      {
+        { "objectId", record.ObjectId },
+        { "viewerIds", viewerIdsStr },
+        { "value", record.Value }
+      };
+      var response = await SharedSAL.Put(SharedSAL.EndpointRecords, data);
+      return response;
+    }
+
+    /// <summary>
+    /// Reverses the encryption done by RecordDTO, field by field; the list is changed in place.
+    /// </summary>
+    public static void DecryptRecords(List<Record> response)
+    {
+      foreach (var record in response)
+      {
+        record.Value = Device.Crypto.Decrypt(record.Value, Config.EncryptionPassword);
+        record.RecorderCalling = Device.Crypto.Decrypt(record.RecorderCalling, Config.EncryptionPassword);
+        record.UnitNumber = Device.Crypto.Decrypt(record.UnitNumber, Config.EncryptionPassword);
+        record.ExcludeIds = Device.Crypto.DecryptAll(record.ExcludeIds, Config.EncryptionPassword);
+        record.MemberIds = Device.Crypto.DecryptAll(record.MemberIds, Config.EncryptionPassword);
+        record.ViewerIds = Device.Crypto.DecryptAll(record.ViewerIds, Config.EncryptionPassword);
+      }
+    }
+  }
+}

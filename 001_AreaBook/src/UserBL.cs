@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Talvivik.Analytics.Portable;
+using Xamarin.Forms;
+
+namespace AreaBook
+{
+    public static class UserBL
+    {
+        /// <summary>
+        /// Clears the local store, the cookies and the saved login date and username, so Validate
+        /// returns false afterwards.
+        /// </summary>
+        public static void ClearDatabase()
+        {
+            SharedDAL.TruncateAll();
+            SharedSAL.ClearCookies();
+            if (Application.Current.Properties.ContainsKey(Strings.LastLoginDateKey))
+            {
+                Application.Current.Properties.Remove(Strings.LastLoginDateKey);
+            }
+
+            if (Application.Current.Properties.ContainsKey(Strings.UsernameKey))
+            {
+                Application.Current.Properties.Remove(Strings.UsernameKey);
+            }
+        }
+
+        /// <summary>
+        /// Signs in and then fills the local user, unit, households, positions and history, so the
+        /// app can work offline afterwards.
+        /// </summary>
+        public static async Task<bool> SignIn(string username, string password, bool persistUserName)
+        {
+            var timedEvent = new TimedEvent("SignIn");
+            try
+            {
+                bool success = await UserSAL.SignIn(username, password);
+                // These run in order after sign-in and do not depend on the success value.
+                User user = await UserBL.GetCurrentUser();
+                Unit unit = await UnitBL.GetCurrentUnit();
+                await HouseholdsBL.GetAll(unit.Id);
+                await CallingsBL.GetAll(unit.Id);
+                await RecordsBL.GetHistory(user);
+
+                // The Talvivik timed event is finished in the finally block, so it ends even when a
+                // step throws.
+                return success;
+            }
+            finally
+            {
+                timedEvent.Finish();
+            }
+        }
+
+        /// <summary>
+        /// Fetches from the service only when no user is stored; service failures reach the caller
+        /// as an invalid-credentials BLException.
+        /// </summary>
+        public static async Task<User> GetCurrentUser()
+        {
+            User temp = UserDAL.Get();
+            if (temp == null)
+            {
+                try
+                {
+                    var userDetailsDto = await UserSAL.GetCurrentUser();
+                    temp = new User();
+                    temp.Id = userDetailsDto.IndividualId;
+                    temp = UserDAL.Refresh(temp);
+                }
+                catch (SALException ex)
+                {
+                    throw new BLException(AreaBook.Strings.InvalidCredentials, ex);
+                }
+            }
+            return temp;
+        }
+
+        public static User GetLocalUser()
+        {
+            User user = UserDAL.Get();
+            return user;
+        }
+
+        /// <summary>
+        /// A session is valid only when a user is stored and the last login is at most three months
+        /// old; for example, a login on 10 January stays valid through 10 April.
+        /// </summary>
+        public static bool Validate()
+        {
+            bool auth = false;
+            User user = GetLocalUser();
+            if (user != null)
+            {
+                if (Application.Current.Properties.ContainsKey(Strings.LastLoginDateKey))
+                {
+                    string dateStr = Application.Current.Properties[Strings.LastLoginDateKey] as string;
+                    // DateTime.Parse throws when the saved value cannot be parsed.
+                    DateTime date = DateTime.Parse(dateStr);
+                    DateTime now = DateTime.Now;
+                    auth = (date.AddMonths(3) >= now);
+                }
+            }
+            return auth;
+        }
+    }
+}
