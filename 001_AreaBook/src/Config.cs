@@ -12,5 +12,6 @@ namespace AreaBook
     public static string ParseApplicationId = "YOUR_PARSE_APPLICATION_ID";
     public static string TalvivikAPIKey = "YOUR_TALVIVIK_API_KEY";
     public static string BugSnagAPIKey = "YOUR_BUGSNAG_API_KEY";
+    public static string ServiceUrl = "YOUR_SERVICE_URL";
   }
 }

@@ -159,6 +159,21 @@ namespace AreaBook {
             }
         }
 
+        /// <summary>
+        /// Re-syncs the history from the service, shows it and stops the history list's spinner.
+        /// </summary>
+        async Task FetchData() {
+            try {
+                historyListView.ItemsSource = await HistoryBL.GetAllAsCollection(true, searchBar.Text);
+            }
+            catch (BLException e) {
+                await DisplayAlert(Strings.AnErrorOccurred, e.Message, Strings.Ok);
+                Device.BugSnag.Notify(e);
+                AnalyticsApi.LogError(e);
+            }
+            historyListView.IsRefreshing = false;
+        }
+
         void InitializeComponent() {
             this.LoadFromXaml(typeof(DirectoryForm));
             searchBar = this.FindByName<SearchBar>("searchBar");

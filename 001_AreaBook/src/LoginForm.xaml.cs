@@ -125,7 +125,7 @@ namespace AreaBook
                 Application.Current.Properties [ Strings.LastLoginDateKey ] = DateTime.Now.ToString ();
 
                 // Push the appropriate PinForm
-                if ( this._context == LoginContext.Create )
+                if ( this._context == LoginContext.Initial )
                 {
                     await Navigation.PushAsync ( new PinForm ( new PinFormArgs ( PinContext.Create ) ) );
                 }

@@ -47,7 +47,7 @@ namespace AreaBook
         {
             AnalyticsApi.LogEvent("_CONTACT_US_TAPPED");
 
-            Device.OpenUri(new Uri("mailto:development@publisher.example"));
+            Xamarin.Forms.Device.OpenUri(new Uri("mailto:development@publisher.example"));
         }
 
         void InitializeComponent()

@@ -159,6 +159,7 @@ namespace AreaBook
                     properties.Remove(Device.Crypto.Encrypt(Strings.PinKey, Config.EncryptionPassword));
                     title = Strings.Incorrect;
                     reason = Strings.LockoutDuration;
+                    await DisplayAlert(title, reason, Strings.Ok);
                     return;
                 }
 

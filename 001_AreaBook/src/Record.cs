@@ -26,6 +26,7 @@ namespace AreaBook
         public string RecorderCalling { get; set; }
         public string UnitNumber { get; set; }
         public DateTime CreatedAt { get; set; }
+        public PermissionLevel Level { get; set; }
 
         /// <summary>
         /// Lists cannot be stored as columns, so they are ignored here and persisted through the

@@ -234,7 +234,8 @@ namespace AreaBook
                 }
 
                 // Reached only when the response has no FailMessage or is null; the local copy of
-                // the record is not deleted here.
+                // the record goes too.
+                RecordsDAL.Delete(record);
                 Analytics.EndTimedEvent(timedEvent);
                 return str;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -85,17 +86,51 @@ namespace AreaBook
 
     public static async Task<String> Put(Record record)
     {
-      // Only the viewer ids are encrypted here; the value is sent exactly as the record holds it.
       var viewerIds = Device.Crypto.EncryptAll(record.ViewerIds, Config.EncryptionPassword);
       var viewerIdsStr = Strings.FromList(viewerIds);
       var data = new Dictionary<string, string>
       {
         { "objectId", record.ObjectId },
         { "viewerIds", viewerIdsStr },
-        { "value", record.Value }
+        { "value", Device.Crypto.Encrypt(record.Value, Config.EncryptionPassword) }
       };
       var response = await SharedSAL.Put(SharedSAL.EndpointRecords, data);
       return response;
+    }
+
+    /// <summary>
+    /// Asks the service to create a record. Its viewers are the callings of its permission level;
+    /// the request's viewer ids say who asks.
+    /// </summary>
+    public static async Task<string> SendCreate(RecordRequestDTO request, string unitNumber)
+    {
+      var viewerIds = CallingsBL.GetAll(request.Level).Where(c => c != null).Select(c => c.Id).ToList();
+      var data = new Dictionary<string, object>
+      {
+        { "memberIds", Device.Crypto.EncryptAll(request.MemberIds, Config.EncryptionPassword) },
+        { "viewerIds", Device.Crypto.EncryptAll(viewerIds, Config.EncryptionPassword) },
+        { "excludeIds", Device.Crypto.EncryptAll(request.ExcludeIds, Config.EncryptionPassword) },
+        { "requesterIds", Device.Crypto.EncryptAll(request.ViewerIds, Config.EncryptionPassword) },
+        { "value", Device.Crypto.Encrypt(request.Message, Config.EncryptionPassword) },
+        { "level", request.Level },
+        { "unitNumber", Device.Crypto.Encrypt(unitNumber, Config.EncryptionPassword) }
+      };
+      return await SharedSAL.Post<string>(SharedSAL.EndpointCreateRecord, data);
+    }
+
+    /// <summary>
+    /// Asks the service to delete a record of the unit; the answer is {"response": {...}}, with a
+    /// failMessage when the service refuses.
+    /// </summary>
+    public static async Task<string> SendDelete(RecordRequestDTO request, string unitNumber, string recordId)
+    {
+      var data = new Dictionary<string, object>
+      {
+        { "recordId", recordId },
+        { "requesterIds", Device.Crypto.EncryptAll(request.ViewerIds, Config.EncryptionPassword) },
+        { "unitNumber", Device.Crypto.Encrypt(unitNumber, Config.EncryptionPassword) }
+      };
+      return await SharedSAL.Post<string>(SharedSAL.EndpointDeleteRecord, data);
     }
 
     /// <summary>

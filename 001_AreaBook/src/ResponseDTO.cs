@@ -13,5 +13,7 @@ namespace AreaBook
         public DateTime CreatedAt { get; set; }
 
         public string ObjectId { get; set; }
+
+        public string FailMessage { get; set; }
     }
 }

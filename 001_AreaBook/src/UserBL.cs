@@ -37,7 +37,21 @@ namespace AreaBook
             try
             {
                 bool success = await UserSAL.SignIn(username, password);
-                // These run in order after sign-in and do not depend on the success value.
+                if (!success)
+                {
+                    throw new BLException(Strings.InvalidCredentials);
+                }
+
+                if (persistUserName)
+                {
+                    Application.Current.Properties[Strings.UsernameKey] = username;
+                }
+                else
+                {
+                    Application.Current.Properties.Remove(Strings.UsernameKey);
+                }
+
+                // These run in order once the service has accepted the credentials.
                 User user = await UserBL.GetCurrentUser();
                 Unit unit = await UnitBL.GetCurrentUnit();
                 await HouseholdsBL.GetAll(unit.Id);
@@ -50,7 +64,7 @@ namespace AreaBook
             }
             finally
             {
-                timedEvent.Finish();
+                timedEvent.EndEvent();
             }
         }
 
