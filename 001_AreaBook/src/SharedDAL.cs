@@ -34,8 +34,7 @@ namespace AreaBook
         {
             lock (_lock) {
                 if (_db == null) {
-                    var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                    Directory.CreateDirectory(folder);
+                    var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
                     _db = new SecureDatabase(Path.Combine(folder, "AreaBook.db3"));
                 }
                 return _db;
@@ -68,7 +67,7 @@ namespace AreaBook
 
             public void TruncateAll()
             {
-                foreach (var map in _connection.TableMappings.ToList()) {
+                foreach (var map in _connection.TableMappings.ToList().Where(m => _connection.GetTableInfo(m.TableName).Any())) {
                     _connection.DeleteAll(map);
                 }
             }

@@ -27,7 +27,7 @@ namespace Phone
         public static readonly List<Uri> OpenedUris = new List<Uri>();
         public static readonly List<string> HudLog = new List<string>();
 
-        public static string PropertiesFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ApplicationProperties.json");
+        public static string PropertiesFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "ApplicationProperties.json");
 
         /// <summary>
         /// In the role of Forms.Init on a phone.
@@ -39,6 +39,8 @@ namespace Phone
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<IDeserializer, PropertiesStore>();
             DependencyService.Register<AreaBook.IHud, Hud>();
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(typeof(Forms), Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(typeof(Forms), Page.ActionSheetSignalName);
             MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Forms), Page.AlertSignalName, (page, alert) => {
                 var answer = alert.Accept != null && Answers.Count > 0 ? Answers.Dequeue() : alert.Cancel;
                 Print("Alert", alert.Title + ": " + alert.Message + " [" + alert.Accept + "/" + alert.Cancel + "] -> " + answer);
@@ -58,7 +60,7 @@ namespace Phone
         {
             _navigation = new Navigation();
             Navigation.Watch(app.MainPage);
-            app.MainPage.SendAppearing();
+            Appear(app.MainPage);
             app.NavigationProxy.Inner = _navigation;
         }
 
@@ -93,6 +95,23 @@ namespace Phone
                     p = container.CurrentPage;
                 return "== " + p.Title + " ==" + Environment.NewLine + Describe((p as ContentPage)?.Content, "  ");
             }));
+        }
+
+        /// <summary>
+        /// A page's renderer is made when it is first shown; then it appears, and a web view on it
+        /// loads its source (nothing is fetched here).
+        /// </summary>
+        static void Appear(Page page)
+        {
+            var p = page;
+            for (; p is IPageContainer<Page> container; p = container.CurrentPage)
+                p.IsPlatformEnabled = true;
+            p.IsPlatformEnabled = true;
+            page.SendAppearing();
+            if ((p as ContentPage)?.Content is WebView web && web.Source is UrlWebViewSource source) {
+                ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, source.Url));
+                ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, source.Url, WebNavigationResult.Success));
+            }
         }
 
         static string Describe(View view, string indent)
@@ -157,11 +176,11 @@ namespace Phone
                         var stack = navigationPage.Navigation.NavigationStack;
                         if (stack.Count > 1)
                             stack[stack.Count - 2].SendDisappearing();
-                        e.Page.SendAppearing();
+                        Appear(e.Page);
                     };
                     navigationPage.Popped += (sender, e) => {
                         e.Page.SendDisappearing();
-                        navigationPage.CurrentPage.SendAppearing();
+                        Appear(navigationPage.CurrentPage);
                     };
                 }
             }
@@ -174,7 +193,7 @@ namespace Phone
                 _modals.Add(modal);
                 modal.NavigationProxy.Inner = this;
                 Watch(modal);
-                modal.SendAppearing();
+                Appear(modal);
                 return Task.CompletedTask;
             }
 
@@ -185,7 +204,7 @@ namespace Phone
                 var modal = _modals.Last();
                 _modals.Remove(modal);
                 modal.SendDisappearing();
-                Top.SendAppearing();
+                Appear(Top);
                 return Task.FromResult(modal);
             }
 

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using AreaBook;
+using AreaBook.Start;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting.Server;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Phone;
+using Xamarin.Forms;
+
+/// <summary>
+/// Acts as a person would on the phone stand-in, and fills the local store as the DAL classes do.
+/// </summary>
+static class Ui
+{
+	public const string Bishop = "1001", ReliefSocietyPresident = "2001", Member = "3001";
+	public const string Closed = "http://127.0.0.1:9/";
+
+	[ModuleInitializer]
+	internal static void Init ()
+	{
+		Environment.SetEnvironmentVariable ("XDG_DATA_HOME", Path.Combine (Path.GetTempPath (), "areabook-tests-" + Environment.ProcessId));
+	}
+
+	public static JObject UnitFile => JObject.Parse (File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "unit.json")));
+
+	public static string Enc (string text) => new Crypto ().Encrypt (text, Config.EncryptionPassword);
+
+	/// <summary>
+	/// Properties of a user who set PIN 1234 and signed in daysAgo days ago.
+	/// </summary>
+	public static Dictionary<string, object> SignedIn (int daysAgo = 1) => new Dictionary<string, object> {
+		{ Enc (Strings.PinKey), Enc ("1234") }, { Strings.LastLoginDateKey, DateTime.Now.AddDays (-daysAgo).ToString () } };
+
+	public static App Launch (Dictionary<string, object> properties = null, string serviceUrl = Closed)
+	{
+		Forms.Answers.Clear ();
+		Forms.Alerts.Clear ();
+		Forms.OpenedUris.Clear ();
+		SharedSAL.ClearCookies ();
+		Directory.CreateDirectory (Path.GetDirectoryName (Forms.PropertiesFile));
+		File.WriteAllText (Forms.PropertiesFile, JsonConvert.SerializeObject (properties ?? new Dictionary<string, object> ()));
+		return MainActivity.Launch (serviceUrl);
+	}
+
+	/// <summary>
+	/// The store as a sign-in leaves it for the given individual, with the given records.
+	/// </summary>
+	public static void Fill (string individualId, params Record [] records)
+	{
+		SharedDAL.TruncateAll ();
+		UserDAL.Refresh (new User { Id = individualId });
+		UnitDAL.Refresh (new Unit { Id = "12345", Good = true });
+		HouseholdsDAL.RefreshAll (UnitFile ["households"].ToObject<List<Household>> ());
+		CallingsDAL.RefreshAll (UnitFile ["callings"].ToObject<List<Calling>> ());
+		RecordsDAL.InsertOrReplaceAll (records.ToList ());
+	}
+
+	public static Record NewRecord (string value, string memberId, PermissionLevel level = PermissionLevel.WardCouncil, int daysAgo = 0, string exclude = "0") => new Record {
+		Value = value, UnitNumber = "12345", CreatedAt = DateTime.UtcNow.AddDays (-daysAgo), Level = level, MemberIds = new List<string> { memberId },
+		ViewerIds = CallingsBL.GetAll (level).Select (c => c.Id).ToList (), ExcludeIds = new List<string> { exclude } };
+
+	public static Household Household (string id) => HouseholdsDAL.Get (id);
+
+	public static Page Page => Forms.CurrentPage;
+
+	public static T Find<T> (string name) where T : Element => Page.FindByName<T> (name);
+
+	static IEnumerable<View> All (View view) => new [] { view }.Concat ((view as Layout<View>)?.Children.SelectMany (All) ?? new View [0]);
+
+	public static void Tap (string text)
+	{
+		var button = All (((ContentPage) Page).Content).OfType<Button> ().First (b => b.Text == text && b.IsVisible);
+		((IButtonController) button).SendClicked ();
+	}
+
+	public static void Toolbar (string textOrIcon)
+	{
+		var item = Page.ToolbarItems.First (t => t.Text == textOrIcon || (t.IconImageSource as FileImageSource)?.File == textOrIcon);
+		((IMenuItemController) item).Activate ();
+	}
+
+	public static void Type (string entry, string text) => Find<InputView> (entry).Text = text;
+
+	public static void Answer (params string [] taps)
+	{
+		foreach (var tap in taps)
+			Forms.Answers.Enqueue (tap);
+	}
+
+	public static string LastAlert => Forms.Alerts.LastOrDefault ();
+
+	public static IList<object> Rows (string list) => Find<ListView> (list).ItemsSource?.Cast<object> ().ToList () ?? new List<object> ();
+
+	public static void Until (Func<bool> condition, string what = "the condition")
+	{
+		var end = DateTime.Now.AddSeconds (20);
+		while (!condition ()) {
+			if (DateTime.Now > end)
+				throw new TimeoutException ("Waited for " + what + "; on screen:\n" + Forms.Screen () + "\nalerts: " + string.Join (" / ", Forms.Alerts));
+			Thread.Sleep (20);
+		}
+	}
+}
+
+/// <summary>
+/// The replacement server, started in this process on a free port of this machine.
+/// </summary>
+static class Service
+{
+	static WebApplication app;
+	public static AreaBook.Server.Program State;
+
+	public static string Start ()
+	{
+		if (app == null) {
+			app = AreaBook.Server.Program.Create (new [] { "--urls", "http://127.0.0.1:0" }, out State);
+			app.StartAsync ().Wait ();
+		}
+		lock (State.Records)
+			State.Records.Clear ();
+		return app.Services.GetRequiredService<IServer> ().Features.Get<IServerAddressesFeature> ().Addresses.First () + "/";
+	}
+}
