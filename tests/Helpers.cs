@@ -69,22 +69,44 @@ static class Ui
 
 	public static Household Household (string id) => HouseholdsDAL.Get (id);
 
-	public static Page Page => Forms.CurrentPage;
+	public static Page Shown => Forms.CurrentPage;
 
-	public static T Find<T> (string name) where T : Element => Page.FindByName<T> (name);
+	public static T Find<T> (string name) where T : Element => Shown.FindByName<T> (name);
 
 	static IEnumerable<View> All (View view) => new [] { view }.Concat ((view as Layout<View>)?.Children.SelectMany (All) ?? new View [0]);
 
 	public static void Tap (string text)
 	{
-		var button = All (((ContentPage) Page).Content).OfType<Button> ().First (b => b.Text == text && b.IsVisible);
+		var button = All (((ContentPage) Shown).Content).OfType<Button> ().First (b => b.Text == text && b.IsVisible);
 		((IButtonController) button).SendClicked ();
 	}
 
 	public static void Toolbar (string textOrIcon)
 	{
-		var item = Page.ToolbarItems.First (t => t.Text == textOrIcon || (t.IconImageSource as FileImageSource)?.File == textOrIcon);
+		var item = Shown.ToolbarItems.First (t => t.Text == textOrIcon || (t.IconImageSource as FileImageSource)?.File == textOrIcon);
 		((IMenuItemController) item).Activate ();
+	}
+
+	/// <summary>
+	/// Taps a row, as the list's renderer does once it has counted the rows; while the list is
+	/// reloading, the tap waits for it.
+	/// </summary>
+	public static void TapRow (string list, int group, int index = -1)
+	{
+		var view = Find<ListView> (list);
+		Until (() => {
+			try {
+				_ = view.TemplatedItems.Count;
+				if (index < 0)
+					view.NotifyRowTapped (group, null);
+				else
+					view.NotifyRowTapped (group, index, null);
+				return true;
+			}
+			catch (ArgumentOutOfRangeException) {
+				return false;
+			}
+		}, "the list");
 	}
 
 	public static void Type (string entry, string text) => Find<InputView> (entry).Text = text;

@@ -75,13 +75,17 @@ namespace Phone
         /// <summary>
         /// The page in front, inside any navigation page.
         /// </summary>
-        public static Page CurrentPage {
-            get {
-                var page = _navigation.Top;
-                while (page is IPageContainer<Page> container)
-                    page = container.CurrentPage;
-                return page;
-            }
+        public static Page CurrentPage => Front(_navigation.Top);
+
+        /// <summary>
+        /// A navigation page shows the last page of its stack, also when pages were pushed before it
+        /// was made.
+        /// </summary>
+        static Page Front(Page page)
+        {
+            while (page is NavigationPage navigationPage)
+                page = navigationPage.Navigation.NavigationStack.Last();
+            return page;
         }
 
         /// <summary>
@@ -90,11 +94,7 @@ namespace Phone
         public static string Screen()
         {
             var pages = new[] { Application.Current.MainPage }.Concat(_navigation.ModalStack);
-            return string.Join(Environment.NewLine, pages.Select(p => {
-                while (p is IPageContainer<Page> container)
-                    p = container.CurrentPage;
-                return "== " + p.Title + " ==" + Environment.NewLine + Describe((p as ContentPage)?.Content, "  ");
-            }));
+            return string.Join(Environment.NewLine, pages.Select(Front).Select(p => "== " + p.Title + " ==" + Environment.NewLine + Describe((p as ContentPage)?.Content, "  ")));
         }
 
         /// <summary>
@@ -103,11 +103,11 @@ namespace Phone
         /// </summary>
         static void Appear(Page page)
         {
-            var p = page;
-            for (; p is IPageContainer<Page> container; p = container.CurrentPage)
-                p.IsPlatformEnabled = true;
-            p.IsPlatformEnabled = true;
+            page.IsPlatformEnabled = true;
+            foreach (var child in (page as NavigationPage)?.Navigation.NavigationStack ?? new Page[0])
+                child.IsPlatformEnabled = true;
             page.SendAppearing();
+            var p = Front(page);
             if ((p as ContentPage)?.Content is WebView web && web.Source is UrlWebViewSource source) {
                 ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, source.Url));
                 ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, source.Url, WebNavigationResult.Success));
@@ -180,6 +180,10 @@ namespace Phone
                     };
                     navigationPage.Popped += (sender, e) => {
                         e.Page.SendDisappearing();
+                        Appear(navigationPage.CurrentPage);
+                    };
+                    navigationPage.PoppedToRoot += (sender, e) => {
+                        ((PoppedToRootEventArgs)e).PoppedPages.LastOrDefault()?.SendDisappearing();
                         Appear(navigationPage.CurrentPage);
                     };
                 }
