@@ -121,6 +121,43 @@ static class Ui
 
 	public static IList<object> Rows (string list) => Find<ListView> (list).ItemsSource?.Cast<object> ().ToList () ?? new List<object> ();
 
+	/// <summary>
+	/// Enters the PIN on the PIN entry.
+	/// </summary>
+	public static void EnterPin (string pin = "1234")
+	{
+		Type ("enterPinEntry", pin);
+		Tap (Strings.Enter);
+		Settle ();
+	}
+
+	/// <summary>
+	/// Waits, when the directory is in front, until it has stopped reloading its lists.
+	/// </summary>
+	public static void Settle ()
+	{
+		if (!(Shown is DirectoryForm))
+			return;
+		object last = null;
+		var since = DateTime.Now;
+		Until (() => {
+			var now = Find<ListView> ("directoryListView").ItemsSource;
+			if (now != last) {
+				last = now;
+				since = DateTime.Now;
+			}
+			return now != null && DateTime.Now - since > TimeSpan.FromSeconds (1);
+		}, "the directory to load");
+	}
+
+	/// <summary>
+	/// Waits until the page has reported its error to the error-report client and to analytics.
+	/// </summary>
+	public static void WaitForReport ()
+	{
+		Until (() => ((Bugsnag.BugsnagClient) AreaBook.Device.BugSnag).Notices.Count > 0 && Com.Talvivik.Android.TalvivikAgent.Received.Last ().StartsWith ("onError"), "the error's report");
+	}
+
 	public static void Until (Func<bool> condition, string what = "the condition")
 	{
 		var end = DateTime.Now.AddSeconds (20);

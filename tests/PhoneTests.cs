@@ -14,12 +14,6 @@ using Sdk = Com.Talvivik.Android.TalvivikAgent;
 /// </summary>
 public class PhoneTests
 {
-	static void EnterPin (string pin = "1234")
-	{
-		Type ("enterPinEntry", pin);
-		Tap (Strings.Enter);
-	}
-
 	/// <summary>
 	/// Launches signed in (PIN 1234 entered) and waits for the directory.
 	/// </summary>
@@ -29,7 +23,6 @@ public class PhoneTests
 		RecordsDAL.InsertOrReplaceAll ((records?.Invoke () ?? new Record [0]).ToList ());
 		Launch (SignedIn ());
 		EnterPin ();
-		Until (() => Rows ("directoryListView").Count > 0, "the directory");
 	}
 
 	static void OpenHousehold (string id)
@@ -144,7 +137,6 @@ public class PhoneTests
 		FavoritesBL.Save (Household ("5001"));
 		Launch (SignedIn ());
 		EnterPin ();
-		Until (() => Rows ("directoryListView").Count == 2, "the directory");
 		Assert.Equal (new [] { "Starred Households", "All Households" }, Rows ("directoryListView").Cast<HouseholdInnerCollection> ().Select (g => g.Title));
 
 		Type ("searchBar", "bak");
@@ -262,7 +254,7 @@ public class PhoneTests
 		SignedInDirectory (Bishop);
 		OpenHousehold ("4001");
 		Tap (Strings.Refresh);
-		Until (() => LastAlert != null, "the alert");
+		WaitForReport ();
 		Assert.Contains (Strings.AnErrorOccurred + ": " + Strings.InternetConnectionError, LastAlert);
 		var notice = ((BugsnagClient) AreaBook.Device.BugSnag).Notices.Single ();
 		Assert.Equal (("Davis, Peter & Ann", typeof (BLException)), (notice.Context, notice.Exception.GetType ()));

@@ -19,6 +19,11 @@ public class ServiceTests
 {
 	readonly string url = Config.ServiceUrl = Service.Start ();
 
+	public ServiceTests ()
+	{
+		Forms.Init ();
+	}
+
 	/// <summary>
 	/// Does something that shows the HUD, and waits until the HUD is dismissed.
 	/// </summary>
@@ -35,6 +40,7 @@ public class ServiceTests
 		Type ("passwordEntry", password);
 		Find<Switch> ("saveSwitch").IsToggled = remember;
 		WithHud (() => ((IButtonController) Find<Button> ("signInButton")).SendClicked ());
+		Settle ();
 	}
 
 	/// <summary>
@@ -49,9 +55,7 @@ public class ServiceTests
 	void OpenDavis ()
 	{
 		Launch (SignedIn (), url);
-		Type ("enterPinEntry", "1234");
-		Tap (Strings.Enter);
-		Until (() => Rows ("directoryListView").Count > 0, "the directory");
+		EnterPin ();
 		TapRow ("directoryListView", 0, 3);
 	}
 
@@ -89,7 +93,7 @@ public class ServiceTests
 		// ForceSync: an old sign-in; the sign-in closes and the directory loads.
 		Launch (SignedIn (daysAgo: 100), url);
 		SignIn ("bishop", "bishop-pass");
-		Until (() => Rows ("directoryListView").Count > 0, "the directory");
+		Assert.NotEmpty (Rows ("directoryListView"));
 		Assert.IsType<DirectoryForm> (Shown);
 	}
 
@@ -99,6 +103,7 @@ public class ServiceTests
 		SharedDAL.TruncateAll ();
 		Launch (serviceUrl: url);
 		SignIn ("bishop", "wrong");
+		WaitForReport ();
 		Assert.Contains (Strings.AnErrorOccurred + ": " + Strings.InvalidCredentials, LastAlert);
 		Assert.Equal (Strings.InvalidCredentials, ((BugsnagClient) AreaBook.Device.BugSnag).Notices.Single ().Exception.Message);
 		Assert.Equal ("onError BLException: " + Strings.InvalidCredentials + " (AreaBook.BLException)", Sdk.Received.Last ());
@@ -108,6 +113,7 @@ public class ServiceTests
 		Fill (Bishop);
 		Launch (SignedIn (daysAgo: 100), url);
 		SignIn ("bishop", "wrong");
+		Until (() => LastAlert != null, "the alert");
 		Assert.Contains (Strings.InvalidCredentials, LastAlert);
 		Assert.Equal (Strings.Sync, Assert.IsType<LoginForm> (Shown).Title);
 	}
@@ -118,8 +124,7 @@ public class ServiceTests
 		BishopAdds ("from the service");
 		Fill (ReliefSocietyPresident);
 		Launch (SignedIn (), url);
-		Type ("enterPinEntry", "1234");
-		Tap (Strings.Enter);
+		EnterPin ();
 		Tap (Strings.History);
 		Assert.Empty (Rows ("historyListView"));
 		Find<ListView> ("historyListView").BeginRefresh ();
@@ -133,8 +138,7 @@ public class ServiceTests
 	{
 		Fill (Bishop);
 		Launch (SignedIn (), url);
-		Type ("enterPinEntry", "1234");
-		Tap (Strings.Enter);
+		EnterPin ();
 		var list = Find<ListView> ("directoryListView");
 		Answer (Strings.Cancel);
 		list.BeginRefresh ();
@@ -197,8 +201,8 @@ public class ServiceTests
 		TapRow ("listView", 0);
 		Answer (Strings.Delete);
 		WithHud (() => Tap (Strings.Delete));
+		Until (() => ((BugsnagClient) AreaBook.Device.BugSnag).Notices.Any (n => n.Severity == ErrorSeverity.Warning), "the error's report");
 		Assert.Contains (Strings.RecordNotDeleted, LastAlert);
-		Assert.Equal (ErrorSeverity.Warning, ((BugsnagClient) AreaBook.Device.BugSnag).Notices.Last ().Severity);
 		Assert.IsType<RecordDetailForm> (Shown);
 	}
 
@@ -207,8 +211,7 @@ public class ServiceTests
 	{
 		Fill (Bishop);
 		Launch (SignedIn (), url);
-		Type ("enterPinEntry", "1234");
-		Tap (Strings.Enter);
+		EnterPin ();
 		Toolbar (Strings.Menu);
 		Tap (Strings.SignOut);
 		Assert.IsType<LoginForm> (Shown);
