@@ -43,12 +43,12 @@ namespace Phone
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(typeof(Forms), Page.ActionSheetSignalName);
             MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Forms), Page.AlertSignalName, (page, alert) => {
                 var answer = alert.Accept != null && Answers.Count > 0 ? Answers.Dequeue() : alert.Cancel;
-                Print("Alert", alert.Title + ": " + alert.Message + " [" + alert.Accept + "/" + alert.Cancel + "] -> " + answer);
+                Keep(Alerts, "Alert", alert.Title + ": " + alert.Message + " [" + alert.Accept + "/" + alert.Cancel + "] -> " + answer);
                 alert.SetResult(answer == alert.Accept);
             });
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Forms), Page.ActionSheetSignalName, (page, sheet) => {
                 var answer = Answers.Count > 0 ? Answers.Dequeue() : sheet.Cancel;
-                Print("Action sheet", sheet.Title + " [" + string.Join("/", new[] { sheet.Destruction, sheet.Cancel }.Concat(sheet.Buttons ?? new string[0]).Where(b => b != null)) + "] -> " + answer);
+                Keep(Alerts, "Action sheet", sheet.Title + " [" + string.Join("/", new[] { sheet.Destruction, sheet.Cancel }.Concat(sheet.Buttons ?? new string[0]).Where(b => b != null)) + "] -> " + answer);
                 sheet.SetResult(answer);
             });
         }
@@ -147,13 +147,14 @@ namespace Phone
             return "- " + string.Join(" | ", texts.Where(t => t != null));
         }
 
-        internal static void Print(string kind, string text)
+        /// <summary>
+        /// Keeps what the phone showed, and prints it.
+        /// </summary>
+        internal static void Keep<T>(List<T> log, string kind, T shown)
         {
-            lock (Alerts) {
-                if (kind != "HUD" && kind != "Open")
-                    Alerts.Add(text);
-            }
-            Console.WriteLine("[" + kind + "] " + text);
+            lock (log)
+                log.Add(shown);
+            Console.WriteLine("[" + kind + "] " + shown);
         }
 
         /// <summary>
@@ -233,12 +234,7 @@ namespace Phone
             /// </summary>
             public void BeginInvokeOnMainThread(Action action) => action();
 
-            public void OpenUriAction(Uri uri)
-            {
-                lock (OpenedUris)
-                    OpenedUris.Add(uri);
-                Print("Open", uri.ToString());
-            }
+            public void OpenUriAction(Uri uri) => Keep(OpenedUris, "Open", uri);
 
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
             public string GetHash(string input) => string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
@@ -287,18 +283,8 @@ namespace Phone
     {
         public void Show() => Show(null);
 
-        public void Show(string message)
-        {
-            lock (Forms.HudLog)
-                Forms.HudLog.Add("Show " + message);
-            Forms.Print("HUD", "Show " + message);
-        }
+        public void Show(string message) => Forms.Keep(Forms.HudLog, "HUD", "Show " + message);
 
-        public void Dismiss()
-        {
-            lock (Forms.HudLog)
-                Forms.HudLog.Add("Dismiss");
-            Forms.Print("HUD", "Dismiss");
-        }
+        public void Dismiss() => Forms.Keep(Forms.HudLog, "HUD", "Dismiss");
     }
 }
