@@ -58,8 +58,9 @@ static class Ui
 		SharedDAL.TruncateAll ();
 		UserDAL.Refresh (new User { Id = individualId });
 		UnitDAL.Refresh (new Unit { Id = "12345", Good = true });
-		HouseholdsDAL.RefreshAll (UnitFile ["households"].ToObject<List<Household>> ());
-		CallingsDAL.RefreshAll (UnitFile ["callings"].ToObject<List<Calling>> ());
+		var unit = UnitFile;
+		HouseholdsDAL.RefreshAll (unit ["households"].ToObject<List<Household>> ());
+		CallingsDAL.RefreshAll (unit ["callings"].ToObject<List<Calling>> ());
 		RecordsDAL.InsertOrReplaceAll (records.ToList ());
 	}
 
