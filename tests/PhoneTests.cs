@@ -93,22 +93,6 @@ public class PhoneTests
 	}
 
 	[Fact]
-	public void TheSixthWrongPinForgetsThePin ()
-	{
-		Fill (Bishop);
-		Launch (SignedIn ());
-		for (int i = 0; i < 5; i++) {
-			EnterPin ("9999");
-			Assert.Contains (Strings.PinsDontMatch, LastAlert);
-			Assert.IsType<PinForm> (Shown);
-		}
-		EnterPin ("9999");
-		Assert.Contains (Strings.LockoutDuration, LastAlert);
-		Assert.IsType<LoginForm> (Shown);
-		Assert.False (Application.Current.Properties.ContainsKey (Enc (Strings.PinKey)));
-	}
-
-	[Fact]
 	public void ResetThePinFromTheMenu ()
 	{
 		SignedInDirectory (Bishop);

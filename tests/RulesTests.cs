@@ -58,6 +58,16 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void TwoHoldersOfOnePositionAreBothKept ()
+	{
+		Fill (Bishop);
+		CallingsDAL.RefreshAll (new List<Calling> { new Calling { Id = "221", IndividualId = "6001" }, new Calling { Id = "221", IndividualId = "6002" } });
+		Assert.Equal (new [] { "6001", "6002" }, CallingsBL.WardMissionary ().Select (c => c.IndividualId));
+		Assert.Equal ("221", CallingsDAL.Get ("6001").Id);
+		Assert.Equal ("221", CallingsDAL.Get ("6002").Id);
+	}
+
+	[Fact]
 	public void HouseholdsStarredFilteredAndOwn ()
 	{
 		Fill (ReliefSocietyPresident);

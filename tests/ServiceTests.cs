@@ -254,6 +254,43 @@ public class ServiceTests
 	}
 
 	[Fact]
+	public void TheSixthWrongPinForgetsThePinAndASignInCreatesANewOne ()
+	{
+		Fill (Bishop);
+		Launch (SignedIn (), url);
+		for (int i = 0; i < 5; i++) {
+			EnterPin ("9999");
+			Assert.Contains (Strings.PinsDontMatch, LastAlert);
+			Assert.IsType<PinForm> (Shown);
+		}
+		EnterPin ("9999");
+		Assert.Contains (Strings.LockoutDuration, LastAlert);
+		Assert.IsType<LoginForm> (Shown);
+		Assert.False (Application.Current.Properties.ContainsKey (Enc (Strings.PinKey)));
+
+		SignIn ("bishop", "bishop-pass");
+		Assert.Equal (Strings.CreatePin, Assert.IsType<PinForm> (Shown).Title);
+		Type ("createPinEntry", "2468");
+		Type ("confirmPinEntry", "2468");
+		Tap (Strings.Save);
+		Settle ();
+		Assert.IsType<DirectoryForm> (Shown);
+		Assert.NotEmpty (Rows ("directoryListView"));
+	}
+
+	[Fact]
+	public void SigningInWithoutTheServiceShowsTheAlert ()
+	{
+		SharedDAL.TruncateAll ();
+		Launch ();
+		SignIn ("bishop", "bishop-pass");
+		WaitForReport ();
+		Assert.Contains (Strings.AnErrorOccurred + ": " + Strings.InvalidCredentials, LastAlert);
+		Assert.Null (UserDAL.Get ());
+		Assert.IsType<LoginForm> (Shown);
+	}
+
+	[Fact]
 	public void AnUnreachableServiceGivesTheBusinessLayersTexts ()
 	{
 		SharedDAL.TruncateAll ();

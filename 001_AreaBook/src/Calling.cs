@@ -1,5 +1,3 @@
-using SQLite;
-
 namespace AreaBook
 {
     /// <summary>
@@ -7,7 +5,6 @@ namespace AreaBook
     /// </summary>
     public class Calling : IIdentifiable
     {
-        [PrimaryKey]
         public string Id { get; set; }
         public string IndividualId { get; set; }
     }

@@ -167,6 +167,7 @@ namespace AreaBook {
                 historyListView.ItemsSource = await HistoryBL.GetAllAsCollection(true, searchBar.Text);
             }
             catch (BLException e) {
+                historyListView.IsRefreshing = false;
                 await DisplayAlert(Strings.AnErrorOccurred, e.Message, Strings.Ok);
                 Device.BugSnag.Notify(e);
                 AnalyticsApi.LogError(e);

@@ -124,8 +124,8 @@ namespace AreaBook
                 // Save the last login date.
                 Application.Current.Properties [ Strings.LastLoginDateKey ] = DateTime.Now.ToString ();
 
-                // Push the appropriate PinForm
-                if ( this._context == LoginContext.Initial )
+                // Push the appropriate PinForm; with no PIN stored (as after the PIN lockout) a new one is created.
+                if ( this._context == LoginContext.Initial || !Application.Current.Properties.ContainsKey ( Device.Crypto.Encrypt ( Strings.PinKey, Config.EncryptionPassword ) ) )
                 {
                     await Navigation.PushAsync ( new PinForm ( new PinFormArgs ( PinContext.Create ) ) );
                 }

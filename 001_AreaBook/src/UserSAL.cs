@@ -6,12 +6,19 @@ namespace AreaBook
     public static class UserSAL
     {
         /// <summary>
-        /// False when the service refuses the credentials; the service keeps the session in a cookie.
+        /// False when the service refuses the credentials or can't be reached; the service keeps the session in a cookie.
         /// </summary>
         public static async Task<bool> SignIn(string username, string password)
         {
-            var response = await SharedSAL.Post<JObject>(SharedSAL.EndpointSignIn, new { username, password });
-            return response.Value<bool>("good");
+            try
+            {
+                var response = await SharedSAL.Post<JObject>(SharedSAL.EndpointSignIn, new { username, password });
+                return response.Value<bool>("good");
+            }
+            catch (SALException)
+            {
+                return false;
+            }
         }
 
         public static Task<UserDetailDTO> GetCurrentUser()

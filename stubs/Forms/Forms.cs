@@ -229,10 +229,17 @@ namespace Phone
             public string RuntimePlatform => Device.Android;
             public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
+            static readonly object MainThread = new object();
+
             /// <summary>
-            /// The main thread's work runs at once.
+            /// The main thread's work runs at once, one action at a time, as on the phone's one UI thread.
             /// </summary>
-            public void BeginInvokeOnMainThread(Action action) => action();
+            public void BeginInvokeOnMainThread(Action action)
+            {
+                lock (MainThread) {
+                    action();
+                }
+            }
 
             public void OpenUriAction(Uri uri) => Keep(OpenedUris, "Open", uri);
 

@@ -135,7 +135,7 @@ namespace Com.Talvivik.Android
         public static void setGender(sbyte gender) => Set("setGender", gender);
 
         [JavaMember("(FF)V")]
-        public static void setLocation(float latitude, float longitude) => Set("setLocation", latitude + "," + longitude);
+        public static void setLocation(float latitude, float longitude) => Set("setLocation", FormattableString.Invariant($"{latitude},{longitude}"));
 
         [JavaMember("()V")]
         public static void clearLocation() => Set("setLocation", null);
