@@ -159,6 +159,9 @@ public class PhoneTests
 		Assert.IsType<RecordDetailForm> (Shown);
 		Assert.Equal ("Davis, Peter & Ann", Find<Label> ("householdLabel").Text);
 		Assert.Contains ("needs help moving", Forms.Screen ());
+		Forms.Answers.Enqueue (null);
+		Tap (Strings.Delete);
+		Assert.True (Received ("logEvent _DECIDED_NOT_TO_DELETE_RECORD -> kTalvivikEventRecorded"));
 
 		BackToDirectory ();
 		OpenHousehold ("5001");

@@ -29,6 +29,7 @@ public class RulesTests
 		Assert.Equal (new [] { "4001" }, stored.MemberIds);
 		Assert.Equal (PermissionLevel.WardCouncil, stored.Level);
 		Assert.Equal (new [] { "4001", "4002", "4003" }, Household ("4001").FamilyMembers.Select (m => m.IndividualId));
+		Assert.Empty (RecordsDAL.InsertOrReplace (new Record ()).ViewerIds);
 	}
 
 	[Fact]
@@ -109,10 +110,14 @@ public class RulesTests
 		otherUnit.UnitNumber = "99999";
 		var notViewer = NewRecord ("relief society only", "4001");
 		notViewer.ViewerIds = new List<string> { "143" };
+		var noExclusions = NewRecord ("no exclusions", "4001", daysAgo: 3);
+		noExclusions.ExcludeIds.Clear ();
+		var excludedAmongOthers = NewRecord ("excluded among others", "4001");
+		excludedAmongOthers.ExcludeIds.Add (Bishop);
 		Fill (Bishop, NewRecord ("shown", "4001"), otherUnit, notViewer, NewRecord ("excluded", "4001", exclude: Bishop), NewRecord ("other household", "5001", daysAgo: 2),
-			NewRecord ("older", "4002", daysAgo: 1));
-		Assert.Equal (new [] { "shown", "older" }, RecordsDAL.GetAll (Household ("4001")).Select (r => r.Value));
-		Assert.Equal (new [] { "shown", "older", "other household" }, RecordsDAL.GetAll ().Result.Select (r => r.Value));
+			NewRecord ("older", "4002", daysAgo: 1), noExclusions, excludedAmongOthers);
+		Assert.Equal (new [] { "shown", "older", "no exclusions" }, RecordsDAL.GetAll (Household ("4001")).Select (r => r.Value));
+		Assert.Equal (new [] { "shown", "older", "other household", "no exclusions" }, RecordsDAL.GetAll ().Result.Select (r => r.Value));
 
 		Fill (Member, NewRecord ("shown", "4001"));
 		Assert.Empty (RecordsDAL.GetAll (Household ("4001")));

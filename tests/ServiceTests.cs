@@ -152,6 +152,10 @@ public class ServiceTests
 		Assert.Equal (Strings.Sync, Assert.IsType<LoginForm> (Shown).Title);
 		SignIn ("bishop", "bishop-pass");
 		Assert.IsType<DirectoryForm> (Shown);
+
+		// A forced sync fetches the households again, also when the store holds some.
+		HouseholdsDAL.RefreshAll (new List<Household> { Household ("4001") });
+		Assert.Equal (7, HouseholdsBL.GetAllAsCollection (true).Result.Sum (g => g.Count));
 	}
 
 	[Fact]
@@ -173,8 +177,9 @@ public class ServiceTests
 		Assert.Empty (Rows ("listView"));
 		Assert.Contains ("endTimedEvent RecordsBL-GetRecordsByHousehold {RecordCount=0}", Sdk.Received);
 
-		Fill (ReliefSocietyPresident);
+		Fill (ReliefSocietyPresident, NewRecord ("cached", "5001"));
 		var record = Assert.Single (RecordsBL.GetRecordsForHousehold (Household ("4001"), true).Result);
+		Assert.Equal ("cached", Assert.Single (RecordsBL.GetRecordsForHousehold (Household ("5001"))).Value);
 		Assert.Equal (("needs a ride to church", Strings.WardCouncil), (record.Value, record.FormattedViewers));
 		Assert.Equal (record.Id, Assert.Single (RecordsBL.GetRecordsForHousehold (Household ("4001"))).Id);
 	}
@@ -230,9 +235,10 @@ public class ServiceTests
 	{
 		Fill (Bishop);
 		Launch (serviceUrl: url);
-		var records = new [] { "first", "second" }.Select (v => NewRecord (v, "4001", PermissionLevel.Bishopric)).ToList ();
+		var records = new [] { "first", "second", "other unit" }.Select (v => NewRecord (v, "4001", PermissionLevel.Bishopric)).ToList ();
+		records [2].UnitNumber = "99999";
 		RecordsSAL.CreateAndSaveAll (records).Wait ();
-		Assert.Equal (2, Stored.Count);
+		Assert.Equal (3, Stored.Count);
 		var fetched = RecordsSAL.GetAll (new List<string> { "4001" }, new List<string> { "4" }, new List<string> { Bishop }, "12345").Result;
 		Assert.Equal (new [] { "first", "second" }, fetched.Select (r => r.Value).OrderBy (v => v));
 

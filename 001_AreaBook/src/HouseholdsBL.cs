@@ -8,13 +8,13 @@ namespace AreaBook
     public static class HouseholdsBL
     {
         /// <summary>
-        /// Returns the locally stored households; only when the store is empty does it fetch them
-        /// from the service for the unit and replace the store with the result.
+        /// Returns the locally stored households; only when the store is empty, or a sync is forced,
+        /// does it fetch them from the service for the unit and replace the store with the result.
         /// </summary>
-        public static async Task<List<Household>> GetAll(string unitNumber)
+        public static async Task<List<Household>> GetAll(string unitNumber, bool forceSync = false)
         {
             List<Household> temp = HouseholdsDAL.GetAll();
-            if (temp == null || temp.Count == 0)
+            if (forceSync || temp == null || temp.Count == 0)
             {
                 try
                 {
@@ -34,7 +34,7 @@ namespace AreaBook
         }
 
         /// <summary>
-        /// Forcing a sync still goes through GetAll, which fetches only when the store is empty.
+        /// Forcing a sync fetches the households from the service even when the store holds some.
         /// </summary>
         public static async Task<HouseholdOuterCollection> GetAllAsCollection(bool forceSync, string filterText = "")
         {
@@ -43,7 +43,7 @@ namespace AreaBook
 
             if (forceSync || households == null || households.Count == 0)
             {
-                households = await GetAll(unit.Id);
+                households = await GetAll(unit.Id, forceSync);
             }
 
             HouseholdOuterCollection coll = new HouseholdOuterCollection();

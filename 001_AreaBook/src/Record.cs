@@ -56,8 +56,8 @@ namespace AreaBook
         }
             
         /// <summary>
-        /// A null list is stored as an empty string, while a null column value reads back as an
-        /// empty list.
+        /// A null list is stored as an empty string, which reads back, like a null column value, as
+        /// an empty list.
         /// </summary>
         public string SerializedViewerIds { 
             get {
@@ -68,7 +68,7 @@ namespace AreaBook
                 return String.Empty;
             }
             set {
-                if (value != null) {
+                if (!String.IsNullOrEmpty(value)) {
                     ViewerIds = JsonConvert.DeserializeObject<List<string>>(value);    
                 }
                 else {
@@ -79,7 +79,7 @@ namespace AreaBook
 
         /// <summary>
         /// Same storage rules as SerializedViewerIds: null becomes an empty string on write, and an
-        /// empty list on read of null.
+        /// empty list on read of null or of an empty string.
         /// </summary>
         public string SerializedMemberIds { 
             get {
@@ -90,7 +90,7 @@ namespace AreaBook
                 return String.Empty;
             }
             set {
-                if (value != null) {
+                if (!String.IsNullOrEmpty(value)) {
                     MemberIds = JsonConvert.DeserializeObject<List<string>>(value);    
                 }
                 else {
@@ -111,7 +111,7 @@ namespace AreaBook
                 return String.Empty;
             }
             set {
-                if (value != null) {
+                if (!String.IsNullOrEmpty(value)) {
                     ExcludeIds = JsonConvert.DeserializeObject<List<string>>(value);    
                 }
                 else {

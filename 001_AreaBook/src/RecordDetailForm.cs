@@ -34,7 +34,7 @@ namespace AreaBook
       if (isWCMember || isUserViewerOfRecord)
       {
         var confirmation = await DisplayActionSheet(Strings.AreYouSure, Strings.Cancel, Strings.Delete);
-        if (confirmation.Equals(Strings.Delete))
+        if (Strings.Delete.Equals(confirmation))
         {
           Device.Hud.Show(Strings.RemovingRecord);
           // Exceptions are captured first so the HUD is always dismissed before any alert is shown

@@ -39,11 +39,10 @@ namespace AreaBook
                     var memberIds = household.FamilyMembers.Select(m => m.IndividualId).ToList();
 
                     // Server-side fetch covers every member of the household; the result then
-                    // replaces the whole local Record table, not just this household's rows.
+                    // replaces this household's local rows, and other households' rows stay.
                     records = await GetAll(currentUser, memberIds);
-                    // The list returned by RefreshAll is discarded, so callers get the raw server
-                    // list, unfiltered by unit, viewer or exclusion.
-                    await RecordsDAL.RefreshAll(records);
+                    RecordsDAL.GetAll(household).ForEach(r => RecordsDAL.Delete(r));
+                    RecordsDAL.InsertOrReplaceAll(records);
                 }
                 else
                 {

@@ -39,7 +39,7 @@ namespace AreaBook
                 .ToList()
                 .Where(r =>
                     r.ViewerIds.Any(s => viewerIds.Contains(s)) &&
-                    r.ExcludeIds.Any(s => !excludeIds.Contains(s)) &&
+                    !r.ExcludeIds.Any(s => excludeIds.Contains(s)) &&
                     r.MemberIds.Any(s => memberIds.Contains(s)))
                 .OrderByDescending(r => r.CreatedAt)
                 .ToList();
@@ -74,7 +74,7 @@ namespace AreaBook
 				        .ToList()
 				        .Where(r =>
 				            r.ViewerIds.Any(s => viewerIds.Contains(s)) &&
-				            r.ExcludeIds.Any(s => !excludeIds.Contains(s)))
+				            !r.ExcludeIds.Any(s => excludeIds.Contains(s)))
 				        .OrderByDescending(r => r.CreatedAt)
 				        .ToList();
 

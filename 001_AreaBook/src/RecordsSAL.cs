@@ -25,9 +25,9 @@ namespace AreaBook
       var memberIdsStr = Strings.FromList(memberIds);
       var viewerIdsStr = Strings.FromList(viewerIds);
       var excludeIdsStr = Strings.FromList(excludeIds);
-      // Records must match any member id and any viewer id, and must not list any of the given
-      // exclude ids; newest records come first.
-      var where = "{\"memberIds\":{\"$in\":[" + memberIdsStr + "]},\"viewerIds\":{\"$in\":[" + viewerIdsStr + "]},\"excludeIds\":{\"$nin\":[" + excludeIdsStr + "]}}&order=-createdAt&unitNumber=" + Device.Crypto.Encrypt(unitNumber, Config.EncryptionPassword);
+      // Records must be of the unit, match any member id and any viewer id, and must not list any
+      // of the given exclude ids; newest records come first.
+      var where = "{\"memberIds\":{\"$in\":[" + memberIdsStr + "]},\"viewerIds\":{\"$in\":[" + viewerIdsStr + "]},\"excludeIds\":{\"$nin\":[" + excludeIdsStr + "]},\"unitNumber\":\"" + Device.Crypto.Encrypt(unitNumber, Config.EncryptionPassword) + "\"}&order=-createdAt";
       var data = new Dictionary<string, string>
       {
         { "where", where }
@@ -45,7 +45,7 @@ namespace AreaBook
       viewerIds = Device.Crypto.EncryptAll(viewerIds, Config.EncryptionPassword);
       var viewerIdsStr = Strings.FromList(viewerIds);
       // Doubled braces escape literal JSON braces inside string.Format.
-      var where = string.Format("{{\"viewerIds\":{{\"$in\":[{0}]}}}}&order=-createdAt&unitNumber={1}", viewerIdsStr, unitNumber);
+      var where = string.Format("{{\"viewerIds\":{{\"$in\":[{0}]}},\"unitNumber\":\"{1}\"}}&order=-createdAt", viewerIdsStr, unitNumber);
       var data = new Dictionary<string, string>
       {
         { "where", where }

@@ -6,7 +6,7 @@ namespace AreaBook {
         public WebForm(string url, string title) {
             InitializeComponent();
 
-            if (!string.IsNullOrWhiteSpace(url)) {
+            if (!string.IsNullOrWhiteSpace(title)) {
                 this.Title = title;
             }
 

@@ -65,8 +65,7 @@ namespace AreaBook.Server
 
             app.MapGet("/1/classes/Record", context => s.Backend(context, body => {
                 var where = JObject.Parse(context.Request.Query["where"]);
-                var unit = (string)context.Request.Query["unitNumber"];
-                var results = s.Records.Where(r => (string)r["unitNumber"] == unit && where.Properties().All(p => Matches(r[p.Name], (JObject)p.Value)));
+                var results = s.Records.Where(r => where.Properties().All(p => Matches(r[p.Name], p.Value)));
                 if (context.Request.Query["order"] == "-createdAt")
                     results = results.OrderByDescending(r => (DateTime)r["createdAt"]);
                 return new JObject { ["results"] = new JArray(results) };
@@ -106,12 +105,15 @@ namespace AreaBook.Server
         }
 
         /// <summary>
-        /// $in: any of the record's elements is in the list; $nin: none is.
+        /// A plain value: the field equals it; $in: any of the record's elements is in the list; $nin:
+        /// none is.
         /// </summary>
-        static bool Matches(JToken field, JObject condition)
+        static bool Matches(JToken field, JToken condition)
         {
+            if (!(condition is JObject operators))
+                return JToken.DeepEquals(field, condition);
             var values = field?.Values<string>().ToList() ?? new List<string>();
-            return condition.Properties().All(c => c.Name == "$in" ? values.Any(c.Value.Values<string>().Contains)
+            return operators.Properties().All(c => c.Name == "$in" ? values.Any(c.Value.Values<string>().Contains)
                 : c.Name == "$nin" ? !values.Any(c.Value.Values<string>().Contains) : false);
         }
 
