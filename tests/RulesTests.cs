@@ -30,6 +30,8 @@ public class RulesTests
 		Assert.Equal (PermissionLevel.WardCouncil, stored.Level);
 		Assert.Equal (new [] { "4001", "4002", "4003" }, Household ("4001").FamilyMembers.Select (m => m.IndividualId));
 		Assert.Empty (RecordsDAL.InsertOrReplace (new Record ()).ViewerIds);
+		HouseholdsDAL.RefreshAll (new List<Household> { new Household { Id = "9999" } });
+		Assert.Empty (Household ("9999").FamilyMembers);
 	}
 
 	[Fact]

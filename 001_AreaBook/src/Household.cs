@@ -30,7 +30,7 @@ namespace AreaBook
                 return String.Empty;
             }
             set {
-                if (value != null) {
+                if (!String.IsNullOrEmpty(value)) {
                     FamilyMembers = JsonConvert.DeserializeObject<List<FamilyMember>>(value);
                 }
                 else {
