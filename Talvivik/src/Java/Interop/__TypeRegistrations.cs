@@ -14,7 +14,7 @@ namespace Java.Interop {
 		{
 			global::Java.Interop.TypeManager.RegisterPackages (
 				new string[]{ "com/talvivik/android" },
-				new global::System.Converter<string, global::System.Type>[]{ (global::System.Converter<string, global::System.Type>) lookup_com_talvivik_android_package }
+				new global::System.Converter<string, global::System.Type>[]{ lookup_com_talvivik_android_package }
 			);
 		}
 

@@ -25,10 +25,10 @@ namespace Talvivik.Analytics
 
 		public static void SetGender (Gender gender)
 		{
-			// Java's byte is signed, so the enum goes through int to sbyte to match the "(B)V"
+			// Java's byte is signed, so the enum is converted to sbyte to match the "(B)V"
 			// signature. In the default unchecked context a value outside -128..127 wraps without
 			// error; 300, for example, reaches Java as 44.
-			SetGender ((sbyte) (int) gender);
+			SetGender ((sbyte) gender);
 		}
 
 		internal static IntPtr class_ref {
@@ -194,16 +194,16 @@ namespace Talvivik.Analytics
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.talvivik.android']/class[@name='TalvivikAgent']/method[@name='init' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.String']]"
 		[Register ("init", "(Landroid/content/Context;Ljava/lang/String;)V", "")]
-		public static unsafe void Init (global::Android.Content.Context context, string p1)
+		public static unsafe void Init (global::Android.Content.Context context, string apiKey)
 		{
 			if (id_init_Landroid_content_Context_Ljava_lang_String_ == IntPtr.Zero)
 				id_init_Landroid_content_Context_Ljava_lang_String_ = JNIEnv.GetStaticMethodID (class_ref, "init", "(Landroid/content/Context;Ljava/lang/String;)V");
-			IntPtr native_p1 = JNIEnv.NewString (p1);
+			IntPtr native_apiKey = JNIEnv.NewString (apiKey);
 			// The Context goes straight into JValue as an existing Java object, so no local
 			// reference is created and nothing is deleted for it. Only the string made above is
 			// released.
-			JNIEnv.CallStaticVoidMethod  (class_ref, id_init_Landroid_content_Context_Ljava_lang_String_, new JValue (context), new JValue (native_p1));
-			JNIEnv.DeleteLocalRef (native_p1);
+			JNIEnv.CallStaticVoidMethod  (class_ref, id_init_Landroid_content_Context_Ljava_lang_String_, new JValue (context), new JValue (native_apiKey));
+			JNIEnv.DeleteLocalRef (native_apiKey);
 		}
 
 		static IntPtr id_logEvent_Ljava_lang_String_;

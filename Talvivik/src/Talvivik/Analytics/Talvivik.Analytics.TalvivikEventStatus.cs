@@ -177,18 +177,18 @@ namespace Talvivik.Analytics {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.talvivik.android']/class[@name='TalvivikEventRecordStatus']/method[@name='valueOf' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
 		[Register ("valueOf", "(Ljava/lang/String;)Lcom/talvivik/android/TalvivikEventRecordStatus;", "")]
-		public static Talvivik.Analytics.TalvivikEventStatus ValueOf (string p0)
+		public static Talvivik.Analytics.TalvivikEventStatus ValueOf (string name)
 		{
 			if (id_valueOf_Ljava_lang_String_ == IntPtr.Zero)
 				id_valueOf_Ljava_lang_String_ = JNIEnv.GetStaticMethodID (class_ref, "valueOf", "(Ljava/lang/String;)Lcom/talvivik/android/TalvivikEventRecordStatus;");
 			// The Java string is created here and owned by this method; it is deleted after the
 			// call because only the result reference is handed to the wrapper.
-			IntPtr native_p0 = JNIEnv.NewString (p0);
-			IntPtr __ret = JNIEnv.CallStaticObjectMethod  (class_ref, id_valueOf_Ljava_lang_String_, new JValue (native_p0));
-			// The result is wrapped before native_p0 is released, so the argument stays valid for
+			IntPtr native_name = JNIEnv.NewString (name);
+			IntPtr __ret = JNIEnv.CallStaticObjectMethod  (class_ref, id_valueOf_Ljava_lang_String_, new JValue (native_name));
+			// The result is wrapped before native_name is released, so the argument stays valid for
 			// the whole Java call.
 			Talvivik.Analytics.TalvivikEventStatus __result = global::Java.Lang.Object.GetObject<Talvivik.Analytics.TalvivikEventStatus> (__ret, JniHandleOwnership.TransferLocalRef);
-			JNIEnv.DeleteLocalRef (native_p0);
+			JNIEnv.DeleteLocalRef (native_name);
 			return __result;
 		}
 
