@@ -11,13 +11,17 @@ namespace AreaBook
         public static List<Calling> Bishopric()
         {
             // Each council method returns the callings whose position Id is in a fixed set of ids.
-            object[] ids = { 4, 54, 55, 56, 57 };
+            object[] ids =
+            {
+                (int)Position.Bishop, (int)Position.BishopFirst, (int)Position.BishopSecond,
+                (int)Position.WardClerk, (int)Position.ExecutiveSecretary
+            };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> PEC()
         {
-            object[] ids = { 133, 138, 158, 221 };
+            object[] ids = { (int)Position.HPGroupLeader, (int)Position.EQPresident, (int)Position.YMPresident, (int)Position.MissionLeader };
             List<Calling> callings = CallingsDAL.Get(ids);
             // PEC includes the Bishopric, Ward Council includes PEC, and the auxiliaries include
             // Ward Council, so each larger group contains the smaller ones.
@@ -27,7 +31,7 @@ namespace AreaBook
 
         public static List<Calling> WardCouncil()
         {
-            object[] ids = { 143, 210, 204, 183 };
+            object[] ids = { (int)Position.RSPresident, (int)Position.PMPresident, (int)Position.SSPresident, (int)Position.YWPresident };
             List<Calling> callings = CallingsDAL.Get(ids);
             callings.AddRange(PEC());
             return callings;
@@ -35,7 +39,17 @@ namespace AreaBook
 
         public static List<Calling> AllAuxilliaries()
         {
-            object[] ids = { 134, 135, 136, 139, 140, 141, 144, 145, 146, 211, 212, 213, 205, 206, 207, 159, 160, 161, 184, 185, 186, 787 };
+            object[] ids =
+            {
+                (int)Position.HPGroupFirst, (int)Position.HPGroupSecond, (int)Position.HPGroupSecretary,
+                (int)Position.EQPresFirst, (int)Position.EQPresSecond, (int)Position.EQPresSecretary,
+                (int)Position.RSPresFirst, (int)Position.RSPresSecond, (int)Position.RSPresSecretary,
+                (int)Position.PMPresFirst, (int)Position.PMPresSecond, (int)Position.PMPresSecretary,
+                (int)Position.SSPresFirst, (int)Position.SSPresSecond, (int)Position.SSPresSecretary,
+                (int)Position.YMPresFirst, (int)Position.YMPresSecond, (int)Position.YMPresSecretary,
+                (int)Position.YWPresFirst, (int)Position.YWPresSecond, (int)Position.YWPresSecretary,
+                (int)Position.MembershipClerk
+            };
             List<Calling> callings = CallingsDAL.Get(ids);
             callings.AddRange(WardCouncil());
             return callings;
@@ -43,49 +57,49 @@ namespace AreaBook
 
         public static List<Calling> EldersQuorum()
         {
-            object[] ids = { 138, 139, 140, 141 };
+            object[] ids = { (int)Position.EQPresident, (int)Position.EQPresFirst, (int)Position.EQPresSecond, (int)Position.EQPresSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> HighPriestsGroup()
         {
-            object[] ids = { 133, 134, 135, 136 };
+            object[] ids = { (int)Position.HPGroupLeader, (int)Position.HPGroupFirst, (int)Position.HPGroupSecond, (int)Position.HPGroupSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> ReliefSociety()
         {
-            object[] ids = { 143, 144, 145, 146 };
+            object[] ids = { (int)Position.RSPresident, (int)Position.RSPresFirst, (int)Position.RSPresSecond, (int)Position.RSPresSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> Primary()
         {
-            object[] ids = { 210, 211, 212, 213 };
+            object[] ids = { (int)Position.PMPresident, (int)Position.PMPresFirst, (int)Position.PMPresSecond, (int)Position.PMPresSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> YoungMen()
         {
-            object[] ids = { 158, 159, 160, 161 };
+            object[] ids = { (int)Position.YMPresident, (int)Position.YMPresFirst, (int)Position.YMPresSecond, (int)Position.YMPresSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> YoungWomen()
         {
-            object[] ids = { 183, 184, 185, 186 };
+            object[] ids = { (int)Position.YWPresident, (int)Position.YWPresFirst, (int)Position.YWPresSecond, (int)Position.YWPresSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> SundaySchool()
         {
-            object[] ids = { 204, 205, 206, 207 };
+            object[] ids = { (int)Position.SSPresident, (int)Position.SSPresFirst, (int)Position.SSPresSecond, (int)Position.SSPresSecretary };
             return CallingsDAL.Get(ids);
         }
 
         public static List<Calling> WardMissionary()
         {
-            object[] ids = { 221 };
+            object[] ids = { (int)Position.MissionLeader };
             return CallingsDAL.Get(ids);
         }
 
@@ -160,7 +174,12 @@ namespace AreaBook
         /// </summary>
         public static bool IsUserFemale(User user)
         {
-            object[] auxIds = { 143, 144, 145, 146, 183, 184, 185, 186, 210, 211, 212, 213 };
+            object[] auxIds =
+            {
+                (int)Position.RSPresident, (int)Position.RSPresFirst, (int)Position.RSPresSecond, (int)Position.RSPresSecretary,
+                (int)Position.YWPresident, (int)Position.YWPresFirst, (int)Position.YWPresSecond, (int)Position.YWPresSecretary,
+                (int)Position.PMPresident, (int)Position.PMPresFirst, (int)Position.PMPresSecond, (int)Position.PMPresSecretary
+            };
             List<Calling> femaleCalling = CallingsDAL.Get(auxIds);
 
             var userCalling = CallingsDAL.GetAll().Where(c => c.IndividualId.Equals(user.Id)).FirstOrDefault();
