@@ -110,20 +110,20 @@ namespace AreaBook
         /// </summary>
         public static string IdsToSummaryString(List<string> ids)
         {
-            var temp = Strings.Bishopric;
+            var summary = Strings.Bishopric;
             if (ids.Count == 1)
             {
-                temp = Strings.JustMe;
+                summary = Strings.JustMe;
             }
             else if (ids.Count > 30)
             {
-                temp = Strings.AllAuxilliaryPresidencies;
+                summary = Strings.AllAuxilliaryPresidencies;
             }
             else if (ids.Count > 10)
             {
-                temp = Strings.WardCouncil;
+                summary = Strings.WardCouncil;
             }
-            return temp;
+            return summary;
         }
 
         /// <summary>
@@ -131,20 +131,20 @@ namespace AreaBook
         /// </summary>
         public static async Task<List<Calling>> GetAll(string unitNumber)
         {
-            List<Calling> temp = CallingsDAL.GetAll();
-            if (temp == null || temp.Count == 0)
+            List<Calling> callings = CallingsDAL.GetAll();
+            if (callings == null || callings.Count == 0)
             {
                 try
                 {
-                    temp = await CallingsSAL.GetAll(unitNumber);
-                    temp = CallingsDAL.RefreshAll(temp);
+                    callings = await CallingsSAL.GetAll(unitNumber);
+                    callings = CallingsDAL.RefreshAll(callings);
                 }
                 catch (SALException ex)
                 {
                     throw new BLException(AreaBook.Strings.InternetConnectionError, ex);
                 }
             }
-            return temp;
+            return callings;
         }
 
         public static Calling GetUserCalling(User user)

@@ -17,8 +17,8 @@ namespace AreaBook
 
         public static Calling Get(string individualId)
         {
-            var query = SharedDAL.GetDb();
-            var calling = query.Query<Calling>()
+            var db = SharedDAL.GetDb();
+            var calling = db.Query<Calling>()
                 .Where(c => c.IndividualId == individualId).FirstOrDefault();
             return calling;
         }

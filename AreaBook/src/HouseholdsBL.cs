@@ -13,15 +13,15 @@ namespace AreaBook
         /// </summary>
         public static async Task<List<Household>> GetAll(string unitNumber, bool forceSync = false)
         {
-            List<Household> temp = HouseholdsDAL.GetAll();
-            if (forceSync || temp == null || temp.Count == 0)
+            List<Household> households = HouseholdsDAL.GetAll();
+            if (forceSync || households == null || households.Count == 0)
             {
                 try
                 {
-                    temp = await HouseholdsSAL.GetAll(unitNumber);
+                    households = await HouseholdsSAL.GetAll(unitNumber);
                     // The stored copy is returned, not the fetched list, so callers always see
                     // what the store holds.
-                    temp = HouseholdsDAL.RefreshAll(temp);
+                    households = HouseholdsDAL.RefreshAll(households);
                 }
                 catch (SALException ex)
                 {
@@ -30,7 +30,7 @@ namespace AreaBook
                     throw new BLException(AreaBook.Strings.InternetConnectionError, ex);
                 }
             }
-            return temp;
+            return households;
         }
 
         /// <summary>

@@ -32,11 +32,11 @@ namespace AreaBook
         /// Returns the first household whose Id matches any of the given ids, or null when none
         /// match or the list is empty.
         /// </summary>
-        public static Household Get(List<string> individialIds)
+        public static Household Get(List<string> individualIds)
         {
             ISecureDatabase db = SharedDAL.GetDb();
             return (from h in db.Query<Household>()
-                    where individialIds.Contains(h.Id)
+                    where individualIds.Contains(h.Id)
                     select h).FirstOrDefault();
         }
 

@@ -207,12 +207,12 @@ namespace AreaBook
                     ExcludeIds = excludeIds
                 };
 
-                var str = await RecordsSAL.SendDelete(req, unit.Id, record.Id);
+                var responseJson = await RecordsSAL.SendDelete(req, unit.Id, record.Id);
                 // Any failure in here, including the BLException thrown for a FailMessage, is
                 // rethrown as a fresh BLException without an inner exception.
                 try
                 {
-                    var responseDictionary = JsonConvert.DeserializeObject<Dictionary<string, ResponseDTO>>(str);
+                    var responseDictionary = JsonConvert.DeserializeObject<Dictionary<string, ResponseDTO>>(responseJson);
                     // Indexing a missing "response" key throws KeyNotFoundException, which the
                     // catch below turns into RecordNotDeleted.
                     if (responseDictionary != null && responseDictionary["response"] != null)
@@ -236,7 +236,7 @@ namespace AreaBook
                 // the record goes too.
                 RecordsDAL.Delete(record);
                 Analytics.EndTimedEvent(timedEvent);
-                return str;
+                return responseJson;
             }
             catch (SALException e)
             {

@@ -122,13 +122,13 @@ namespace AreaBook
 		/// <returns>List of records</returns>
 		public async static Task<List<Record>> RefreshAll(List<Record> records)
         {
-            var children = SharedDAL.GetDb();
+            var db = SharedDAL.GetDb();
 
             // The table is cleared first, so records from other households or units are lost until
             // the next sync.
-            children.DeleteAll<Record>();
+            db.DeleteAll<Record>();
 
-            children.InsertOrReplaceAll(records);
+            db.InsertOrReplaceAll(records);
             // The result is re-read through the current user's filters, so it can be shorter than
             // the input list.
             records = await RecordsDAL.GetAll();

@@ -74,22 +74,22 @@ namespace AreaBook
         /// </summary>
         public static async Task<User> GetCurrentUser()
         {
-            User temp = UserDAL.Get();
-            if (temp == null)
+            User user = UserDAL.Get();
+            if (user == null)
             {
                 try
                 {
                     var userDetailsDto = await UserSAL.GetCurrentUser();
-                    temp = new User();
-                    temp.Id = userDetailsDto.IndividualId;
-                    temp = UserDAL.Refresh(temp);
+                    user = new User();
+                    user.Id = userDetailsDto.IndividualId;
+                    user = UserDAL.Refresh(user);
                 }
                 catch (SALException ex)
                 {
                     throw new BLException(AreaBook.Strings.InvalidCredentials, ex);
                 }
             }
-            return temp;
+            return user;
         }
 
         public static User GetLocalUser()
