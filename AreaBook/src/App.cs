@@ -9,8 +9,7 @@ namespace AreaBook
     /// </summary>
     public App()
     {
-      var abNavigationPage = new NavigationForm(new DirectoryForm());
-      MainPage = abNavigationPage;
+      MainPage = new NavigationForm(new DirectoryForm());
     }
   }
 }

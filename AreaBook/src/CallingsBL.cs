@@ -149,8 +149,7 @@ namespace AreaBook
 
         public static Calling GetUserCalling(User user)
         {
-            var calling = CallingsDAL.GetAll().Where(c => c.IndividualId == user.Id).FirstOrDefault();
-            return calling;
+            return CallingsDAL.GetAll().Where(c => c.IndividualId == user.Id).FirstOrDefault();
         }
 
         /// <summary>

@@ -18,9 +18,8 @@ namespace AreaBook
         public static Calling Get(string individualId)
         {
             var db = SharedDAL.GetDb();
-            var calling = db.Query<Calling>()
+            return db.Query<Calling>()
                 .Where(c => c.IndividualId == individualId).FirstOrDefault();
-            return calling;
         }
 
         public static List<Calling> Get(object[] positionIds)
@@ -29,15 +28,13 @@ namespace AreaBook
 
             // Calling Ids are stored as strings and parsed to int to match the boxed int position
             // ids; an Id that is not a number throws.
-            List<Calling> callings = db.Query<Calling>().Where(c => positionIds.Contains(int.Parse(c.Id))).ToList();
-            return callings;
+            return db.Query<Calling>().Where(c => positionIds.Contains(int.Parse(c.Id))).ToList();
         }
 
         public static List<Calling> GetAll()
         {
             ISecureDatabase db = SharedDAL.GetDb();
-            List<Calling> callings = db.Query<Calling>().ToList();
-            return callings;
+            return db.Query<Calling>().ToList();
         }
 
         /// <summary>

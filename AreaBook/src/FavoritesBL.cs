@@ -15,7 +15,7 @@ namespace AreaBook {
             Id = household.Id;
         }
 
-        [PrimaryKeyAttribute]
+        [PrimaryKey]
         public string Id { get; set; }
     }
 
@@ -37,10 +37,8 @@ namespace AreaBook {
 
         public static List<Favorite> GetAll() {
             var db = SharedDAL.GetDb();
-            var favorites = (from f in db.Query<Favorite>()
-                              select f).ToList<Favorite>();
-
-            return favorites;
+            return (from f in db.Query<Favorite>()
+                    select f).ToList<Favorite>();
         }
 
         public static int Insert(Favorite favorite) {
@@ -65,10 +63,7 @@ namespace AreaBook {
         /// A household counts as favourited exactly when a row with its id exists.
         /// </summary>
         public static bool IsHouseholdFavorited(Household household) {
-            
-            var favorite = FavoritesDAL.Get(household);
-
-            return favorite != null;
+            return FavoritesDAL.Get(household) != null;
         }
         public static void Save(Household household) {
             FavoritesDAL.Insert(new Favorite(household));

@@ -76,8 +76,7 @@ namespace AreaBook
 
         public static List<string> GetFamilyMemberIds(Household household)
         {
-            List<string> ids = household.FamilyMembers.Select(m => m.IndividualId).ToList();
-            return ids;
+            return household.FamilyMembers.Select(m => m.IndividualId).ToList();
         }
 
         /// <summary>
@@ -87,8 +86,7 @@ namespace AreaBook
         {
             User currentUser = UserDAL.Get();
             List<string> familyMemberIds = GetFamilyMemberIds(household);
-            bool containsUser = familyMemberIds.Contains(currentUser.Id);
-            return containsUser;
+            return familyMemberIds.Contains(currentUser.Id);
         }
     }
 }

@@ -9,9 +9,8 @@ namespace AreaBook
         /// The endpoint template carries a "%@" placeholder that is replaced by the unit number.
         /// </summary>
         public async static Task<List<Household>> GetAll(string unitNumber) {
-            var url = SharedSAL.EndpointHouseholds.Replace("%@", unitNumber.ToString());
-            var households = await SharedSAL.Get<List<Household>>(url);
-            return households;
+            var url = SharedSAL.EndpointHouseholds.Replace("%@", unitNumber);
+            return await SharedSAL.Get<List<Household>>(url);
         }
     }
 }

@@ -18,8 +18,7 @@ namespace AreaBook
         /// <param name="household">Household</param>
         public static List<Record> GetRecordsForHousehold(Household household)
         {            
-            var records = RecordsDAL.GetAll(household);
-            return records;
+            return RecordsDAL.GetAll(household);
         }
 
         /// <summary>
@@ -81,8 +80,7 @@ namespace AreaBook
                 var excludeIds = new List<string> { user.Id };
                 var unitId = UnitDAL.Get().Id;
 
-                var records = await RecordsSAL.GetAll(memberIds, viewerIds, excludeIds, unitId);
-                return records;
+                return await RecordsSAL.GetAll(memberIds, viewerIds, excludeIds, unitId);
             }
             catch (SALException e)
             {
@@ -155,8 +153,7 @@ namespace AreaBook
                     ExcludeIds = excludeIds
                 };
 
-                var res = await RecordsSAL.SendCreate(req, unit.Id);
-                return res;
+                return await RecordsSAL.SendCreate(req, unit.Id);
             }
             catch (SALException e)
             {
@@ -166,8 +163,7 @@ namespace AreaBook
 
         public static Household GetHouseholdInRecord(Record record)
         {
-            var households = HouseholdsDAL.Get(record.MemberIds);
-            return households;
+            return HouseholdsDAL.Get(record.MemberIds);
         }
 
         public static List<Household> GetHouseholdsInRecords(List<Record> records)

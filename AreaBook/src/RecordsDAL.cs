@@ -103,9 +103,7 @@ namespace AreaBook
             db.InsertOrReplace(record);
 
             // Read from db
-            var myRecord = db.Query<Record>().Where(r => r.Id == record.Id).FirstOrDefault();
-
-            return myRecord;
+            return db.Query<Record>().Where(r => r.Id == record.Id).FirstOrDefault();
         }
 
         public static List<Record> InsertOrReplaceAll(List<Record> records)

@@ -75,8 +75,7 @@ namespace AreaBook
       {
         { "requests", bulks }
       };
-      var response = await SharedSAL.Post<string>(SharedSAL.EndpointBatch, data);
-      return response;
+      return await SharedSAL.Post<string>(SharedSAL.EndpointBatch, data);
     }
 
     public static async Task<string> Delete(Record record)
@@ -94,8 +93,7 @@ namespace AreaBook
         { "viewerIds", viewerIdsStr },
         { "value", Device.Crypto.Encrypt(record.Value, Config.EncryptionPassword) }
       };
-      var response = await SharedSAL.Put(SharedSAL.EndpointRecords, data);
-      return response;
+      return await SharedSAL.Put(SharedSAL.EndpointRecords, data);
     }
 
     /// <summary>

@@ -13,9 +13,7 @@ namespace AreaBook {
 
         public static Unit Get() {
             var db = SharedDAL.GetDb();
-            var unit = db.Query<Unit>().FirstOrDefault();
-
-            return unit;
+            return db.Query<Unit>().FirstOrDefault();
         }
 
         /// <summary>

@@ -10,8 +10,7 @@ namespace AreaBook
     {
         public async static Task<Unit> GetCurrentUnit()
         {
-            var unit = await SharedSAL.Get<Unit>(SharedSAL.EndpointUnit);
-            return unit;
+            return await SharedSAL.Get<Unit>(SharedSAL.EndpointUnit);
         }
     }
 }

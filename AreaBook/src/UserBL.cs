@@ -94,8 +94,7 @@ namespace AreaBook
 
         public static User GetLocalUser()
         {
-            User user = UserDAL.Get();
-            return user;
+            return UserDAL.Get();
         }
 
         /// <summary>

@@ -13,9 +13,7 @@ namespace AreaBook {
 
         public static User Get() {
             var db = SharedDAL.GetDb();
-            var user = db.Query<User>().FirstOrDefault();
-
-            return user;
+            return db.Query<User>().FirstOrDefault();
         }
 
         /// <summary>
